@@ -13,7 +13,7 @@ namespace Updater
             var processes = Process.GetProcessesByName("BeldeBex.v2.Win"); foreach (var process in processes) { process.Kill(); }
             Console.WriteLine(" /$$$$$$$  /$$                                     /$$$$$$$$ /$$   /$$ /$$    /$$\r\n| $$__  $$|__/                                    | $$_____/| $$  / $$| $$   | $$\r\n| $$  \\ $$ /$$ /$$$$$$$   /$$$$$$   /$$$$$$       | $$      |  $$/ $$/| $$   | $$\r\n| $$$$$$$ | $$| $$__  $$ /$$__  $$ /$$__  $$      | $$$$$    \\  $$$$/ |  $$ / $$/\r\n| $$__  $$| $$| $$  \\ $$| $$  \\ $$| $$  \\ $$      | $$__/     >$$  $$  \\  $$ $$/ \r\n| $$  \\ $$| $$| $$  | $$| $$  | $$| $$  | $$      | $$       /$$/\\  $$  \\  $$$/  \r\n| $$$$$$$/| $$| $$  | $$|  $$$$$$$|  $$$$$$/      | $$$$$$$$| $$  \\ $$   \\  $/   \r\n|_______/ |__/|__/  |__/ \\____  $$ \\______/       |________/|__/  |__/    \\_/    \r\n                         /$$  \\ $$                                               \r\n                        |  $$$$$$/                                               \r\n                         \\______/                                                ");
             System.Threading.Thread.Sleep(1000);
-            string sourceDll = @"https://updates.example/releases/master/";
+            string sourceDll = args.Length > 0 ? args[0] : @"https://updates.example/releases/master/";
             Console.WriteLine("Bat dau thuc hien tai file tu: " + sourceDll);
             Console.WriteLine("-------------------------------");
             var files = new[]{"PriveNia.Win.exe.config","MELNERAUtilities.dll", "PriveNia.Win.exe", "BeldeBex.Module.dll", "PriveNia.Module.Win.dll", "Model.xafml", "ModelAssembly.dll", "ModulesVersionInfo"};
